@@ -94,9 +94,9 @@ namespace JALDEDOR.TimbraCFDI.Stubs {
                 case "TimbraCFDI":
                     return Timbra(XDocument.Parse(valor("xmlComprobante")));
                 case "ObtieneCFDI":
-                    if (!_timbres.ContainsKey(valor("uuid")))
+                    if (!_timbres.TryGetValue(valor("uuid"), out var timbrado))
                         return Falla("ErrorConsulta", "602", "No existe un CFDI con ese UUID");
-                    return _timbres[valor("uuid")].Respuesta;
+                    return timbrado.Respuesta;
                 case "CancelaCFDI":
                     if (!_timbres.TryGetValue(valor("uuid"), out var timbre) || timbre.Emisor != valor("rfcEmisor"))
                         return Falla("ErrorCancelacion", "602", "El emisor no tiene un CFDI con ese UUID");

@@ -50,8 +50,7 @@ namespace JALDEDOR.TimbraCFDI.Tests {
             Assert.Contains(resultado.FolioUUID, resultado.CadenaTimbre);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, resultado.CodigoBidimensional.Take(4));
 
-            ResultadoTimbre malFormado = Timbra("<cfdi:Comprobante");
-            Assert.Equal("301", malFormado.NumeroError);
+            Assert.Equal("301", Timbra("<cfdi:Comprobante").NumeroError);
             Assert.Equal("307", Timbra(resultado.Xml).NumeroError);
             Assert.False(new ResultadoTimbre(_cliente.TimbraCFDI("demo", "otro", Comprobante)).Exitoso);
         }
