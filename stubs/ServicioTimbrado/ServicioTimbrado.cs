@@ -142,9 +142,10 @@ namespace JALDEDOR.TimbraCFDI.Stubs {
         }
 
         private static object[] Exito(string descripcion) {
-            return new object[] { string.Empty, "0", descripcion, string.Empty, null, string.Empty };
+            return Falla(string.Empty, "0", descripcion);
         }
 
+        // Respuesta sin XML, código bidimensional ni cadena de timbre.
         private static object[] Falla(string tipoExcepcion, string numeroError, string descripcion) {
             return new object[] { tipoExcepcion, numeroError, descripcion, string.Empty, null, string.Empty };
         }
