@@ -113,8 +113,7 @@ namespace JALDEDOR.TimbraCFDI {
                     nombreArchivo += ".xml";
                 // Writes UTF-8 without a byte-order mark, because GetBytes emits none; if the XML
                 // declares another encoding, the file contradicts its own declaration.
-                Byte[] encodedString = Encoding.UTF8.GetBytes(Xml);
-                File.WriteAllBytes(Path.Combine(ruta, nombreArchivo), encodedString);
+                File.WriteAllBytes(Path.Combine(ruta, nombreArchivo), Encoding.UTF8.GetBytes(Xml));
                 return true;
             } catch {
                 return false;

@@ -67,7 +67,6 @@ namespace JALDEDOR.TimbraCFDI {
         /// <exception cref="System.Exception"></exception>
         public static string SerializaObjeto(Object obj, Type t, XmlSerializerNamespaces ns) {
             try {
-                string strXml = null;
                 // Utf8StringWriter makes the declaration say utf-8 instead of the utf-16 a plain
                 // StringWriter reports, although the result is still a .NET string.
                 using (StringWriter textWriter = new Utf8StringWriter()) {
@@ -79,9 +78,8 @@ namespace JALDEDOR.TimbraCFDI {
                     } else {
                         serializer.Serialize(textWriter, obj);
                     }
-                    strXml = textWriter.ToString();
+                    return textWriter.ToString();
                 }
-                return strXml;
             } catch (Exception) {
                 throw;
             }
@@ -117,8 +115,7 @@ namespace JALDEDOR.TimbraCFDI {
                 // A new UTF8Encoding emits no BOM and replaces invalid bytes with U+FFFD rather
                 // than throwing; a null array throws.
                 UTF8Encoding encoding = new UTF8Encoding();
-                string constructedString = encoding.GetString(characters);
-                return constructedString;
+                return encoding.GetString(characters);
             } catch (Exception) {
                 throw;
             }
